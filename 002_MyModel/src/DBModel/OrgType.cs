@@ -15,6 +15,8 @@ namespace MyModel
             Corp,
             NonProf,
             Private,
+            Open,
+            Closed,
         }
         #endregion
 
@@ -67,6 +69,8 @@ namespace MyModel
             AddUpdate(context, new OrgType(TypeEnum.Corp, "Corporation"));
             AddUpdate(context, new OrgType(TypeEnum.NonProf, "Non-Profit"));
             AddUpdate(context, new OrgType(TypeEnum.Private, "Private"));
+            AddUpdate(context, new OrgType(TypeEnum.Open, "Open"));
+            AddUpdate(context, new OrgType(TypeEnum.Closed, "Closed"));
             context.SaveChanges();
         }
         public static string BuildAbbrev(TypeEnum typeAbbrev)

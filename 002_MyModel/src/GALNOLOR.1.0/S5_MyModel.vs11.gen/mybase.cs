@@ -381,6 +381,12 @@ namespace MyModel
       return null;
     }
 
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+    protected virtual object OpenAccessEnhancedMemberwiseClone()
+    {
+      return this.MemberwiseClone();
+    }
+
     private static readonly int OpenAccessEnhancedSlotCount;
 
     [System.NonSerialized()]
