@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using MyLogic;
 using MyModel;
@@ -47,6 +49,66 @@ namespace BackEnd.Tests
 
             Assert.Equal(new[] { 0, 0, 3 }, new[] { company.InsertCount, company.UpdateCount, company.NoChangeCount });
             Assert.Equal(new[] { people.Count, orgs, locs }, new[] { company.GetPeople().Count, company.GetOrgs().Count, company.GetLocs().Count });
+        }
+
+        [Fact]
+        public void PersistInsertsNewPeopleUpdatesChangedOnesAndSumsOnce()
+        {
+            var company = new Company();
+            DateTime asOf = DateTime.UtcNow;
+            OrgType corp = company.GetOrgTypes().Single(t => t.Abbrev == "Corp");
+            Org org = new Org(asOf, "Persist Co", corp), newOrg = new Org(asOf, "New Co", corp);
+            Loc home = new Loc(asOf, 1, "Persist Way", "Town", "ST", "1", org);
+            Func<string, Loc, Org, Person> person = (first, loc, o) =>
+            {
+                var p = new Person(asOf, first, "Q", "Persistence", loc);
+                p.Org.Add(o);
+                return p;
+            };
+            Assert.True(company.Persist(new List<Person> { person("Amy", home, org), person("Bob", home, org) }));
+            int sums = 0;
+            company.SumStatus += (sender, e) => sums++;
+
+            Assert.True(company.Persist(new List<Person> {
+                person("Cal", new Loc(asOf, 3, "New Way", "Town", "ST", "1", newOrg), newOrg),
+                person("Amy", new Loc(asOf, 2, "Moved Way", "Town", "ST", "1", org), org),
+                person("Bob", home, org) }));
+
+            Assert.Equal(new[] { 1, 1, 1, 3, 2 },
+                new[] { company.InsertCount, company.UpdateCount, company.NoChangeCount, company.TotalCount, company.PersistCount });
+            Assert.Equal(1, sums);
+            Assert.Single(company.GetPeople(), p => p.First == "Cal");
+            Assert.Single(company.GetLocs(), l => l.StreetName == "New Way");
+            Assert.Single(company.GetOrgs(), o => o.Name == "New Co");
+            Assert.Equal("Moved Way", company.GetPeople().Single(p => p.First == "Amy").Loc.Single().StreetName);
+        }
+
+        [Fact]
+        public void PersistOfNoPeopleReturnsFalse()
+        {
+            var company = new Company();
+            int people = company.GetPeople().Count;
+
+            Assert.False(company.Persist(null));
+            Assert.False(company.Persist(new List<Person>()));
+            Assert.Equal(people, company.GetPeople().Count);
+        }
+
+        [Fact]
+        public void PersistLogsAFailingFind()
+        {
+            var company = new Company();
+            using (var ctx = new MyContext())
+            {
+                ctx.Add(new Person(DateTime.UtcNow, "Dup", null, "Twice"));
+                ctx.Add(new Person(DateTime.UtcNow, "Dup", null, "Twice"));
+                ctx.SaveChanges();
+            }
+            Exception logged = null;
+            company.LogEvent += (sender, e) => logged = e.exception;
+
+            Assert.False(company.Persist(new List<Person> { new Person(DateTime.UtcNow, "Dup", null, "Twice") }));
+            Assert.IsType<InvalidOperationException>(logged);
         }
     }
 }

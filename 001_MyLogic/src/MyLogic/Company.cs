@@ -185,6 +185,7 @@ namespace MyLogic
             }
 
             bool success = true;
+            UpdateCount = InsertCount = NoChangeCount = 0;
             TotalCount = people.Count;
             ParallelOptions parallelOptions = new ParallelOptions();
             parallelOptions.MaxDegreeOfParallelism = Math.Max(1, Environment.ProcessorCount * 3 / 4);
@@ -232,6 +233,7 @@ namespace MyLogic
                     success = false;
                 }
             });
+            FireSumStatus();
             return success;
         }
 
