@@ -70,22 +70,23 @@ namespace Telerik.OpenAccess.Query
             lock (sync)
             {
                 var reached = new HashSet<object>(ReferenceEqualityComparer.Instance);
-                var fresh = new List<object>();
+                var fresh = new List<(object Entity, List<object> Rows)>();
                 foreach (object o in objects) Reach(metadata, o, reached, fresh);
-                var rows = fresh.Select(o => Table(TypeOf(metadata, o.GetType()).Table.Name)).ToList();
-                for (int i = 0; i < fresh.Count; i++)
+                foreach (var (entity, rows) in fresh)
                 {
-                    rows[i].Add(fresh[i]);
-                    stored.Add(fresh[i]);
+                    rows.Add(entity);
+                    stored.Add(entity);
                 }
             }
         }
 
-        private void Reach(MetadataContainer metadata, object o, HashSet<object> reached, List<object> fresh)
+        // Collects the objects not stored yet, each with its table; a missing table fails before anything is stored.
+        private void Reach(MetadataContainer metadata, object o, HashSet<object> reached, List<(object Entity, List<object> Rows)> fresh)
         {
             if (o == null || !reached.Add(o)) return;
-            if (TypeOf(metadata, o.GetType()) == null) throw new InvalidOperationException(o.GetType() + " is not a persistent class.");
-            if (!stored.Contains(o)) fresh.Add(o);
+            MetaPersistentType type = TypeOf(metadata, o.GetType());
+            if (type == null) throw new InvalidOperationException(o.GetType() + " is not a persistent class.");
+            if (!stored.Contains(o)) fresh.Add((o, Table(type.Table.Name)));
             foreach (PropertyInfo p in o.GetType().GetProperties())
             {
                 if (p.GetIndexParameters().Length > 0) continue;
