@@ -40,6 +40,10 @@ namespace BackEnd.Tests
 
             Assert.Same(stored, Person.FindAdd(ctx, new Person(asOf, " nomid ", "", "FINDADD")));
             Assert.Single(ctx.People, p => p.Last == "Findadd");
+
+            Person withMiddle = Person.FindAdd(ctx, new Person(asOf, "Nomid", "A", "Findadd"));
+            Assert.NotSame(stored, withMiddle);
+            Assert.Equal(2, ctx.People.Count(p => p.Last == "Findadd"));
         }
 
         [Fact]

@@ -133,7 +133,7 @@ namespace MyModel
             var fi_last = GU.NullTrim(last);
 
             return context.People.Where(d => d.First.Equals(fi_first, StringComparison.InvariantCultureIgnoreCase)
-                                           && (d.Middle == null && fi_middle == null || d.Middle.Equals(fi_middle, StringComparison.InvariantCultureIgnoreCase))
+                                           && (d.Middle == null ? fi_middle == null : d.Middle.Equals(fi_middle, StringComparison.InvariantCultureIgnoreCase))
                                            && d.Last.Equals(fi_last, StringComparison.InvariantCultureIgnoreCase)
                                            ).SingleOrDefault();
         }
