@@ -55,16 +55,13 @@ namespace Telerik.OpenAccess.SPI.dataobjects
 namespace Telerik.OpenAccess.RT
 {
     using System;
-    using System.Collections.Concurrent;
     using System.Reflection;
 
     public static class PersistentClassesRegistry
     {
-        private static readonly ConcurrentDictionary<Type, FieldInfo[]> fields = new ConcurrentDictionary<Type, FieldInfo[]>();
-
+        // Nothing in the stand-in looks a registered class up: the mapping comes from the .rlinq resource.
         public static void RegisterType(Type type, FieldInfo[] fieldInfos, Type baseType, object prototype)
         {
-            fields[type] = fieldInfos;
         }
     }
 }
