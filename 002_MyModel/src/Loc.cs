@@ -100,7 +100,7 @@ public class Loc : MyBase
 	} //----------------------------------------------------------------------
 	public static IQueryable<Loc> FindAll(MyContext context, Loc fi) {
 		IQueryable<Loc> qry = (from d in context.Locs
-			where d.StreetName.Equals(fi.StreetName,System.StringComparison.InvariantCultureIgnoreCase) &&
+			where d.StreetNum == fi.StreetNum && d.StreetName.Equals(fi.StreetName,System.StringComparison.InvariantCultureIgnoreCase) &&
 				  (d.City == null && fi.City == null || 
 				  d.City.Equals(fi.City, System.StringComparison.InvariantCultureIgnoreCase)) &&
 				  (d.State == null && fi.State == null || 

@@ -137,16 +137,19 @@ namespace BackEnd.Tests
     public class LocTests : ModelTest
     {
         [Fact]
-        public void FindAddReturnsTheStoredLoc()
+        public void FindAddReturnsTheStoredLocAtTheSameNumberOnly()
         {
             Loc stored = Loc.FindAdd(ctx, new Loc(asOf, 1, "FindAdd Street", "Town", null, "1"));
 
-            Assert.Same(stored, Loc.FindAdd(ctx, new Loc(asOf, 2, "findadd street", "TOWN", null, "1")));
-            Assert.Single(ctx.Locs, l => l.StreetName == "FindAdd Street");
+            Assert.Same(stored, Loc.FindAdd(ctx, new Loc(asOf, 1, "findadd street", "TOWN", null, "1")));
+            Loc other = Loc.FindAdd(ctx, new Loc(asOf, 2, "FindAdd Street", "Town", null, "1"));
+            Assert.NotSame(stored, other);
+            Assert.Equal(new[] { 1, 2 }, ctx.Locs.Where(l => l.StreetName == "FindAdd Street").Select(l => l.StreetNum).OrderBy(n => n));
+            Assert.Same(other, Loc.Find(ctx, new Loc(asOf, 2, "FindAdd Street", "Town", null, "1")));
         }
 
         [Fact]
-        public void PersistUpdatesTheStoredLocWhenItsNumberChanges()
+        public void PersistKnowsTheStoredLocByItsNumber()
         {
             Loc stored = Loc.FindAdd(ctx, new Loc(asOf, 1, "Persist Street", "Town", "ST", "1"));
 
@@ -156,8 +159,8 @@ namespace BackEnd.Tests
             Assert.True(exists);
             Assert.False(updated);
             Assert.True(Loc.Persist(ctx, new Loc(asOf, 7, "Persist Street", "Town", "ST", "1"), out exists, out updated, out log));
-            Assert.True(updated);
-            Assert.Equal(7, stored.StreetNum);
+            Assert.False(exists);
+            Assert.Equal(1, stored.StreetNum);
         }
 
         [Fact]
