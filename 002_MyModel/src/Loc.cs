@@ -101,11 +101,11 @@ public class Loc : MyBase
 	public static IQueryable<Loc> FindAll(MyContext context, Loc fi) {
 		IQueryable<Loc> qry = (from d in context.Locs
 			where d.StreetNum == fi.StreetNum && d.StreetName.Equals(fi.StreetName,System.StringComparison.InvariantCultureIgnoreCase) &&
-				  (d.City == null && fi.City == null || 
+				  (d.City == null ? fi.City == null : 
 				  d.City.Equals(fi.City, System.StringComparison.InvariantCultureIgnoreCase)) &&
-				  (d.State == null && fi.State == null || 
+				  (d.State == null ? fi.State == null : 
 				  d.State.Equals(fi.State, System.StringComparison.InvariantCultureIgnoreCase)) &&
-				  (d.Zip == null && fi.Zip == null || 
+				  (d.Zip == null ? fi.Zip == null : 
 				  d.Zip.Equals(fi.Zip, System.StringComparison.OrdinalIgnoreCase))
 			  select d);
 		return qry;

@@ -146,6 +146,7 @@ namespace BackEnd.Tests
             Assert.NotSame(stored, other);
             Assert.Equal(new[] { 1, 2 }, ctx.Locs.Where(l => l.StreetName == "FindAdd Street").Select(l => l.StreetNum).OrderBy(n => n));
             Assert.Same(other, Loc.Find(ctx, new Loc(asOf, 2, "FindAdd Street", "Town", null, "1")));
+            Assert.NotSame(stored, Loc.FindAdd(ctx, new Loc(asOf, 1, "FindAdd Street", "Town", "ST", "1")));
         }
 
         [Fact]
