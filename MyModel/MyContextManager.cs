@@ -78,7 +78,7 @@ namespace MyModel
         /// </summary>
         /// <param name="context"></param>
         /// <returns></returns>
-        static MetadataContainer SetUpdateSettingForersistentTypes(MyContext context)
+        static MetadataContainer SetUpdateSettingForPersistentTypes(MyContext context)
         {
             IList<MetaPersistentType> persistentTypes = context.Metadata.PersistentTypes;
             foreach (MetaPersistentType pt in persistentTypes)
