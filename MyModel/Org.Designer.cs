@@ -373,6 +373,6 @@ public partial class Org : Telerik.OpenAccess.SPI.dataobjects.PersistenceCapable
 	}
 
 	[System.ComponentModel.EditorBrowsable(EditorBrowsableState.Never)]
-	protected override object OpenAccessEnhancedMemberwiseClone() => (Org)base.OpenAccessEnhancedMemberwiseClone();
+	protected override object OpenAccessEnhancedMemberwiseClone() => base.OpenAccessEnhancedMemberwiseClone();
 }
 }
